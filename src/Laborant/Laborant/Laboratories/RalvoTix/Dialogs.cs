@@ -1,0 +1,32 @@
+using System.Windows.Controls;
+using System.Windows.Media.Animation;
+
+namespace LaborantLib
+{
+      public class Dialogs
+      {
+            public static void CreateUserInputPanel(StackPanel stack,params string[] names)
+            {
+
+                  TextBox TB = null;
+                  Label label = null;
+                  DockPanel dockpanel = null;
+                  int checkY = 0;
+                  foreach(string n in names)
+                  {
+
+                        TB = new TextBox();
+                        label = new Label();
+
+                        label.Content = n;
+                        dockpanel= new DockPanel();
+                        dockpanel.Children.Add(label);
+                        dockpanel.Children.Add(TB);
+                        stack.Children.Add(dockpanel);
+                        checkY += 50;
+
+                  }
+
+            }
+      }
+}
