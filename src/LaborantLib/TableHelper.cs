@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Markup;
 using System.Xml;
-using LaborantLib.Editor;
+using Editor;
 
 namespace LaborantLib.Table
 {

@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using Microsoft.Xna.Framework.Graphics;
-using LaborantLib.graph3d;
+using static LaborantLib.graph3d;
 using LaborantLib.xz;
 
 namespace Laborant
@@ -33,7 +33,7 @@ namespace Laborant
 				string path = filename + FbxFileExt;
 				string file = ConvertFbxToXnb(path);
 				path = Path.Combine(contextmanager.RootDirectory, modelname);
-				Model mmm = contextmanager.Load<Model>(path);
+				Model mmm = contextmanager.Load<Model>(modelname);
 				return mmm;
 			}
 			else
@@ -43,7 +43,7 @@ namespace Laborant
 		static string ConvertFbxToXnb(string path)
 		{
 			contentBuilder.Clear();
-			string intDir = contentBuilder.OutputDirectory + "\\proj\\";
+			string intDir = Path.Combine(contentBuilder.OutputDirectory, "proj");
 			if (!Directory.Exists(intDir))
 				Directory.CreateDirectory(intDir);
 
@@ -63,13 +63,13 @@ namespace Laborant
 			DirectoryInfo info = new DirectoryInfo(from);
 			foreach (FileInfo file in info.GetFiles())
 			{
-				string file_to = to + "\\" + file.Name;
+				string file_to = Path.Combine(to, file.Name);
 				if (!File.Exists(file_to)) // move once !
 					file.MoveTo(file_to);
 			}
 			foreach (DirectoryInfo folder in info.GetDirectories())
 			{
-				string dir_to = to + "\\" + folder.Name;
+				string dir_to = Path.Combine(to, folder.Name);
 				if (!Directory.Exists(dir_to))
 					folder.MoveTo(dir_to);
 				else  // try  keep everything else from subfolders as is:

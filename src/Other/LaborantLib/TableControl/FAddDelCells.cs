@@ -1,0 +1,70 @@
+using System;
+using System.Windows.Forms;
+using Editor;
+
+namespace LaborantLib.TableControl
+{
+    ///<summary>Диалог добавления или удаления строк и столбцов таблицы</summary>
+    public class FAddDelCells : Form
+    {
+        public enum ModeEnum { AddCells, DeleteCells }
+        public enum CellsEnum { Rows, Columns }
+
+        ModeEnum m_Mode;
+        ComboBox m_Cells = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
+        NumericUpDown m_Position = new NumericUpDown { Minimum = 0 };
+        NumericUpDown m_Count = new NumericUpDown { Minimum = 1, Maximum = 100, Value = 1 };
+
+        public FAddDelCells(LaborantTableControl table)
+        {
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            AutoSize = true;
+            AutoSizeMode = AutoSizeMode.GrowAndShrink;
+            m_Cells.Items.AddRange(new object[] { "Строки", "Столбцы" });
+            m_Cells.SelectedIndex = 0;
+            //позиция начинается с 0
+            m_Position.Maximum = Math.Max(table.Grid.RowDefinitions.Count, table.Grid.ColumnDefinitions.Count);
+            Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+            Button cancel = new Button { Text = "Отмена", DialogResult = DialogResult.Cancel };
+            AcceptButton = ok;
+            CancelButton = cancel;
+
+            TableLayoutPanel layout = new TableLayoutPanel { ColumnCount = 2, AutoSize = true };
+            layout.Controls.Add(new Label { Text = "Что:", AutoSize = true });
+            layout.Controls.Add(m_Cells);
+            layout.Controls.Add(new Label { Text = "Позиция (с 0):", AutoSize = true });
+            layout.Controls.Add(m_Position);
+            layout.Controls.Add(new Label { Text = "Количество:", AutoSize = true });
+            layout.Controls.Add(m_Count);
+            layout.Controls.Add(ok);
+            layout.Controls.Add(cancel);
+            Controls.Add(layout);
+            Mode = ModeEnum.AddCells;
+        }
+
+        public ModeEnum Mode
+        {
+            get { return m_Mode; }
+            set
+            {
+                m_Mode = value;
+                Text = value == ModeEnum.AddCells ? "Добавить строки или столбцы" : "Удалить строки или столбцы";
+            }
+        }
+
+        public CellsEnum Cells
+        {
+            get { return m_Cells.SelectedIndex == 0 ? CellsEnum.Rows : CellsEnum.Columns; }
+        }
+
+        public int Position
+        {
+            get { return (int)m_Position.Value; }
+        }
+
+        public int Count
+        {
+            get { return (int)m_Count.Value; }
+        }
+    }
+}
