@@ -53,14 +53,14 @@ namespace LaborantLib
             CamPosition = CamTarget + Vector3.Transform(offset, rotation);
         }
 
-        ///<summary>Вызывается каждый кадр: пока нажата клавиша, приближает или удаляет камеру от цели</summary>
+        ///<summary>Вызывается каждый кадр: пока нажата клавиша, приближает камеру к цели (не ближе одного шага) или удаляет от неё</summary>
         public static void Update()
         {
             Vector3 offset = CamPosition - CamTarget;
             float distance = offset.Length();
             float step = BigBoundingSphere.Radius * ZoomSpeed;
             float newDistance = distance;
-            if (IsZoomP && distance > step)
+            if (IsZoomP && distance - step > step)
                 newDistance -= step;
             if (IsZoomM)
                 newDistance += step;
