@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Laborant;
 using LaborantLib;
 using LaborantLib.Errors;
+using LaborantLib.Helpers;
 using LaborantLib.xz;
 using Xunit;
 
@@ -12,15 +13,18 @@ using Xunit;
 
 namespace LaborantLib.Tests
 {
-    /// <summary>Joins the library as a host does: status label, 3D panel, models folder from Config.</summary>
+    /// <summary>Joins the library as a host does: status label, 3D panel, a relative models folder from Config.</summary>
     static class TestHost
     {
-        public static readonly string Folder = Path.Combine(Path.GetTempPath(), "laborant-tests-" + Guid.NewGuid().ToString("N"));
+        public const string Folder = "TestModels";
         public static readonly ToolStripStatusLabel Label = new ToolStripStatusLabel();
         public static readonly Panel Panel = new Panel { Width = 400, Height = 300 };
 
         static TestHost()
         {
+            FilesHelper.SetCurDirToAppFold();
+            if (Directory.Exists(Folder))
+                Directory.Delete(Folder, true);
             Directory.CreateDirectory(Folder);
             File.WriteAllText(Path.Combine(Folder, "box.xnb"), "-1 -1 -1\n1 1 1\n");
             File.WriteAllText(Path.Combine(Folder, "pyramid.fbx"), "; FBX 7.3.0 project file\nObjects:  {\n\tGeometry: 1, \"Geometry::pyramid\", \"Mesh\" {\n\t\tVertices: *12 {\n\t\t\ta: 0,2,0,2,-2,0,-2,-2,0,0,-2,2\n\t\t}\n\t}\n}\n");
