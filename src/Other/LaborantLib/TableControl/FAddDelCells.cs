@@ -17,28 +17,12 @@ namespace LaborantLib.TableControl
 
         public FAddDelCells(LaborantTableControl table)
         {
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
             m_Cells.Items.AddRange(new object[] { "Строки", "Столбцы" });
             m_Cells.SelectedIndex = 0;
             //позиция начинается с 0
             m_Position.Maximum = Math.Max(table.Grid.RowDefinitions.Count, table.Grid.ColumnDefinitions.Count);
-            Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
-            Button cancel = new Button { Text = "Отмена", DialogResult = DialogResult.Cancel };
-            AcceptButton = ok;
-            CancelButton = cancel;
-
-            TableLayoutPanel layout = new TableLayoutPanel { ColumnCount = 2, AutoSize = true };
-            layout.Controls.Add(new Label { Text = "Что:", AutoSize = true });
-            layout.Controls.Add(m_Cells);
-            layout.Controls.Add(new Label { Text = "Позиция (с 0):", AutoSize = true });
-            layout.Controls.Add(m_Position);
-            layout.Controls.Add(new Label { Text = "Количество:", AutoSize = true });
-            layout.Controls.Add(m_Count);
-            layout.Controls.Add(ok);
-            layout.Controls.Add(cancel);
-            Controls.Add(layout);
+            FTableDialog.LayOut(this, new Label { Text = "Что:", AutoSize = true }, m_Cells, new Label { Text = "Позиция (с 0):", AutoSize = true }, m_Position,
+                new Label { Text = "Количество:", AutoSize = true }, m_Count);
             Mode = ModeEnum.AddCells;
         }
 

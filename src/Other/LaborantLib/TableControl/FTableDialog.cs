@@ -11,22 +11,25 @@ namespace LaborantLib.TableControl
         public FTableDialog()
         {
             Text = "Создать таблицу";
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
+            LayOut(this, new Label { Text = "Столбцы:", AutoSize = true }, m_ColCount, new Label { Text = "Строки:", AutoSize = true }, m_RowCount);
+        }
+
+        ///<summary>Раскладывает подписи и поля диалога в два столбца и добавляет кнопки OK и Отмена</summary>
+        internal static void LayOut(Form form, params Control[] labelsAndFields)
+        {
+            form.FormBorderStyle = FormBorderStyle.FixedDialog;
+            form.AutoSize = true;
+            form.AutoSizeMode = AutoSizeMode.GrowAndShrink;
             Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
             Button cancel = new Button { Text = "Отмена", DialogResult = DialogResult.Cancel };
-            AcceptButton = ok;
-            CancelButton = cancel;
+            form.AcceptButton = ok;
+            form.CancelButton = cancel;
 
             TableLayoutPanel layout = new TableLayoutPanel { ColumnCount = 2, AutoSize = true };
-            layout.Controls.Add(new Label { Text = "Столбцы:", AutoSize = true });
-            layout.Controls.Add(m_ColCount);
-            layout.Controls.Add(new Label { Text = "Строки:", AutoSize = true });
-            layout.Controls.Add(m_RowCount);
+            layout.Controls.AddRange(labelsAndFields);
             layout.Controls.Add(ok);
             layout.Controls.Add(cancel);
-            Controls.Add(layout);
+            form.Controls.Add(layout);
         }
 
         public int ColCount
