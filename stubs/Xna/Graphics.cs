@@ -216,6 +216,7 @@ namespace Microsoft.Xna.Framework.Graphics
         public void EnableDefaultLighting()
         {
             LightingEnabled = true;
+            AmbientLightColor = Vector3.Zero;
         }
     }
 

@@ -33,6 +33,10 @@ namespace LaborantLib.Tests
             Assert.Equal(Vector3.Zero, ((BasicEffect)pyramid.model.Meshes[0].Effects[0]).AmbientLightColor);
             TestHost.Panel.Width = 400;
             graph3d.Reset(TestHost.Panel);
+
+            Collisions.interectlist.Clear();
+            graph3d.DrawAll(LabManager.on, Collisions.collisionRay);
+            Assert.Equal(Vector3.Zero, ((BasicEffect)box.model.Meshes[0].Effects[0]).AmbientLightColor);
         }
     }
 }
