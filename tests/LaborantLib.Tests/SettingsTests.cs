@@ -44,8 +44,8 @@ namespace LaborantLib.Tests
                 ErrorsLogger.OnError -= handler;
             }
 
-            Assert.Equal("Exception: outer; Inner exception: inner.", raised[raised.Count - 1]);
-            Assert.Equal(raised[raised.Count - 1], ErrorsLogger.GetCurrentError());
+            Assert.Equal(new[] { "Exception: outer; Inner exception: inner." }, raised);
+            Assert.Equal(raised[0], ErrorsLogger.GetCurrentError());
         }
     }
 }

@@ -28,8 +28,6 @@ namespace LaborantLib.Lab
             {
                 AddError(string.Format("Exception: {0}.", e.Message));
             }
-            if (OnError != null)
-                OnError(GetCurrentError());
         }
 
         public static string GetCurrentError()
