@@ -82,7 +82,7 @@ namespace LaborantLib
             {
                 foreach (var pair in on.m_objects)
                 {
-                    bs = BoundingSphere.CreateMerged(bs, RecursCalcSphere(pair.Value, ref bs, outWorld * graph3d.CreateWorld(this)));
+                    bs = BoundingSphere.CreateMerged(bs, RecursCalcSphere(pair.Value, ref bs, graph3d.CreateWorld(on) * outWorld));
                 }
                 return bs;
             }

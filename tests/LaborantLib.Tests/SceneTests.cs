@@ -69,6 +69,13 @@ namespace LaborantLib.Tests
 
             Assert.Equal(0f, Camera.BigBoundingSphere.Center.X, 4);
             Assert.Equal(5f + (float)Math.Sqrt(3), Camera.BigBoundingSphere.Radius, 4);
+
+            // a box two levels down lies where its group puts it, as it is drawn
+            ObjectNode group = root.Create0("group", null);
+            group.SetPos(0, 0, 20);
+            group.Create("inner", "box", 0, 0, 0);
+            graph3d.CalcSumBoundingSphere(root);
+            Assert.Equal(20f + (float)Math.Sqrt(3), Camera.BigBoundingSphere.Center.X + Camera.BigBoundingSphere.Radius, 3);
         }
 
         [Fact]
@@ -86,6 +93,11 @@ namespace LaborantLib.Tests
             Assert.Equal((32 + 7) / 512f, a[0].TextureCoordinate.X, 5);
             Assert.Equal((4 * 32 + 7) / 512f, a[0].TextureCoordinate.Y, 5);
             Assert.Equal((2 * 32 + 7) / 512f, b[0].TextureCoordinate.X, 5);
+
+            // a shorter text leaves no old character behind: the rest shows a space (32: column 0, row 2)
+            caption.SetText("C");
+            Assert.Equal(7 / 512f, b[0].TextureCoordinate.X, 5);
+            Assert.Equal((2 * 32 + 7) / 512f, b[0].TextureCoordinate.Y, 5);
             Assert.Same(caption, root.Object("caption"));
         }
     }

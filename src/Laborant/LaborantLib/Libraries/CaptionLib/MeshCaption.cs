@@ -61,6 +61,8 @@ namespace LaborantLib
 
                   foreach (int b in transformed)
                         MeshChars[i++].SetChar(b);
+                  while (i < Len)
+                        MeshChars[i++].SetChar(' ');
 
             }
 
