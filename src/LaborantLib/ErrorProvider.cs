@@ -46,7 +46,7 @@ namespace LaborantLib
         public void ShowErrorWindow()
         {
             ErrorForm erorForm = new ErrorForm();
-            erorForm.richTextBox1.Text = string.Format(s_ErrorText, System.Environment.NewLine);
+            erorForm.richTextBox1.Text = s_ErrorText;
             erorForm.ShowDialog();
         }
 
