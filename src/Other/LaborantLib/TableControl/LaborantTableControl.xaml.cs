@@ -85,6 +85,9 @@ namespace Editor
                 this.m_Item4 = (MenuItem)this.m_MainMenuItem.Items[4];
 
                 //Подписываем обработчики событий
+                this.m_Menu.MouseEnter -= menu1_MouseEnter;
+                this.m_Menu.MouseLeave -= menu1_MouseLeave;
+                this.m_Image.MouseDown -= Image_MouseDown;
                 this.m_Menu.MouseEnter += new MouseEventHandler(menu1_MouseEnter);
                 this.m_Menu.MouseLeave += new MouseEventHandler(menu1_MouseLeave);
                 this.m_Image.MouseDown +=new MouseButtonEventHandler(Image_MouseDown);
@@ -96,6 +99,11 @@ namespace Editor
                 this.m_Item3.Header = "Удалить строки или столбцы из таблицы";
                 this.m_Item4.Header = "Сделать поле доступным для проверки";
 
+                this.m_Item0.Click -= MenuItem_Click_AddTable;
+                this.m_Item1.Click -= MenuItem_Click_DeleteTable;
+                this.m_Item2.Click -= MenuItem_Click_AddCells;
+                this.m_Item3.Click -= MenuItem_Click_DelCells;
+                this.m_Item4.Click -= MenuItem_Click_SetFieldName;
                 this.m_Item0.Click += new RoutedEventHandler(MenuItem_Click_AddTable);
                 this.m_Item1.Click += new RoutedEventHandler(MenuItem_Click_DeleteTable);
                 this.m_Item2.Click += new RoutedEventHandler(MenuItem_Click_AddCells);
@@ -241,7 +249,7 @@ namespace Editor
                     foreach (KeyValuePair<string, TextBox> kv in ltc.GetTableDict())
                     {
                         
-                        dict.Add(kv.Key, kv.Value);
+                        dict[kv.Key] = kv.Value;
                     }
                 }
             }
@@ -335,6 +343,7 @@ namespace Editor
             FTableDialog form = new FTableDialog();
             if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
+                ResetControl();
                 this.m_Text.Visibility = System.Windows.Visibility.Hidden;
                 int cols = form.ColCount;
                 int rows = form.RowCount;
@@ -582,7 +591,7 @@ namespace Editor
             {
                 case Corner.RightTop:
                     Grid.SetRow(this.m_Menu, 0);
-                    Grid.SetColumn(this.m_Menu, m_Grid.ColumnDefinitions.Count - 1);
+                    Grid.SetColumn(this.m_Menu, Math.Max(m_Grid.ColumnDefinitions.Count - 1, 0));
                     break;
                 case Corner.LeftTop:
 
@@ -590,12 +599,12 @@ namespace Editor
                     Grid.SetColumn(this.m_Menu, 0);
                     break;
                 case Corner.LeftBottom:
-                    Grid.SetRow(this.m_Menu, m_Grid.RowDefinitions.Count - 1);
+                    Grid.SetRow(this.m_Menu, Math.Max(m_Grid.RowDefinitions.Count - 1, 0));
                     Grid.SetColumn(this.m_Menu, 0);
                     break;
                 case Corner.RightBottom:
-                    Grid.SetRow(this.m_Menu, m_Grid.RowDefinitions.Count - 1);
-                    Grid.SetColumn(this.m_Menu, m_Grid.ColumnDefinitions.Count - 1);
+                    Grid.SetRow(this.m_Menu, Math.Max(m_Grid.RowDefinitions.Count - 1, 0));
+                    Grid.SetColumn(this.m_Menu, Math.Max(m_Grid.ColumnDefinitions.Count - 1, 0));
                     break;
             }
             this.m_Grid.Children.Add(this.m_Menu);
@@ -648,7 +657,7 @@ namespace Editor
             {
                 case Corner.RightTop:
                     Grid.SetRow(this.m_Menu, 0);
-                    Grid.SetColumn(this.m_Menu, m_Grid.ColumnDefinitions.Count - 1);
+                    Grid.SetColumn(this.m_Menu, Math.Max(m_Grid.ColumnDefinitions.Count - 1, 0));
                     break;
                 case Corner.LeftTop:
 
@@ -656,12 +665,12 @@ namespace Editor
                     Grid.SetColumn(this.m_Menu, 0);
                     break;
                 case Corner.LeftBottom:
-                    Grid.SetRow(this.m_Menu, m_Grid.RowDefinitions.Count - 1);
+                    Grid.SetRow(this.m_Menu, Math.Max(m_Grid.RowDefinitions.Count - 1, 0));
                     Grid.SetColumn(this.m_Menu, 0);
                     break;
                 case Corner.RightBottom:
-                    Grid.SetRow(this.m_Menu, m_Grid.RowDefinitions.Count - 1);
-                    Grid.SetColumn(this.m_Menu, m_Grid.ColumnDefinitions.Count - 1);
+                    Grid.SetRow(this.m_Menu, Math.Max(m_Grid.RowDefinitions.Count - 1, 0));
+                    Grid.SetColumn(this.m_Menu, Math.Max(m_Grid.ColumnDefinitions.Count - 1, 0));
                     break;
             }
             this.m_Grid.Children.Add(this.m_Menu);
@@ -727,11 +736,11 @@ namespace Editor
                     Grid.SetColumn(this.m_Menu, 0);
                     break;
                 case Corner.LeftBottom:
-                    Grid.SetRow(this.m_Menu, m_Grid.RowDefinitions.Count - 1);
+                    Grid.SetRow(this.m_Menu, Math.Max(m_Grid.RowDefinitions.Count - 1, 0));
                     Grid.SetColumn(this.m_Menu, 0);
                     break;
                 case Corner.RightBottom:
-                    Grid.SetRow(this.m_Menu, m_Grid.RowDefinitions.Count - 1);
+                    Grid.SetRow(this.m_Menu, Math.Max(m_Grid.RowDefinitions.Count - 1, 0));
                     Grid.SetColumn(this.m_Menu, m_Grid.ColumnDefinitions.Count - 1);
                     break;
             }
@@ -791,7 +800,7 @@ namespace Editor
             {
                 case Corner.RightTop:
                     Grid.SetRow(this.m_Menu, 0);
-                    Grid.SetColumn(this.m_Menu, m_Grid.ColumnDefinitions.Count - 1);
+                    Grid.SetColumn(this.m_Menu, Math.Max(m_Grid.ColumnDefinitions.Count - 1, 0));
                     break;
                 case Corner.LeftTop:
 
@@ -804,7 +813,7 @@ namespace Editor
                     break;
                 case Corner.RightBottom:
                     Grid.SetRow(this.m_Menu, m_Grid.RowDefinitions.Count - 1);
-                    Grid.SetColumn(this.m_Menu, m_Grid.ColumnDefinitions.Count - 1);
+                    Grid.SetColumn(this.m_Menu, Math.Max(m_Grid.ColumnDefinitions.Count - 1, 0));
                     break;
             }
             this.m_Grid.Children.Add(this.m_Menu);
@@ -834,7 +843,7 @@ namespace Editor
                 gs.VerticalAlignment = System.Windows.VerticalAlignment.Bottom;
                 Panel.SetZIndex(gs, 1);
                 Grid.SetRow(gs, r);
-                Grid.SetColumnSpan(gs, columns);
+                Grid.SetColumnSpan(gs, Math.Max(columns, 1));
                 m_Grid.Children.Add(gs);
             }
 
@@ -848,7 +857,7 @@ namespace Editor
                 gs.VerticalAlignment = System.Windows.VerticalAlignment.Stretch;
                 Panel.SetZIndex(gs, 1);
                 Grid.SetColumn(gs, c);
-                Grid.SetRowSpan(gs, rows);
+                Grid.SetRowSpan(gs, Math.Max(rows, 1));
                 m_Grid.Children.Add(gs);
             }
         }
