@@ -14,7 +14,7 @@ namespace Laborant
 
 		public static void Init()
 		{
-			contentBuilder = new ContentBuilder(Config.GetVal("ModelsFolder"));
+			contentBuilder = new ContentBuilder(Config.GetVal(ConstClass.ModelsFolder));
 		}
 		public static void Init(string dir)
 		{

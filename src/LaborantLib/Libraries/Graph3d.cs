@@ -134,7 +134,7 @@ namespace LaborantLib
                   gdc = new GraphicsDeviceService(panel.Handle, panel.Width, panel.Height);//изменяет параметры графического устройства в случае изменения размера окна
                   container.AddService<IGraphicsDeviceService>(gdc);
                   ContentManager manager = new ContentManager(container);//2)создаем контроллер загрузчика - для загрузки файлов формата.X      
-                  manager.RootDirectory = Config.GetVal("ModelsFolder");
+                  manager.RootDirectory = Config.GetVal(ConstClass.ModelsFolder);
                   //создаем устройство,на котором будет отображаться 3d сцена (экран)
                   dev = gdc.GraphicsDevice;
 

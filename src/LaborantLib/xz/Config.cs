@@ -28,9 +28,9 @@ namespace LaborantLib.xz
         {
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
-            if (File.Exists("config.txt"))
+            if (File.Exists(ConstClass.ConfigPath))
             {
-                doc.Load("config.txt");
+                doc.Load(ConstClass.ConfigPath);
 
                 XmlNode node = doc.FirstChild;
                 foreach (XmlNode child in node.ChildNodes)
@@ -60,7 +60,7 @@ namespace LaborantLib.xz
             }
 
             FilesHelper.SetCurDirToAppFold();
-            doc.Save("config.txt");
+            doc.Save(ConstClass.ConfigPath);
         }
     }
 }
