@@ -30,11 +30,8 @@ namespace Laborant
 			else if (File.Exists(filename + FbxFileExt))
 			{
 				contentBuilder.OutputDirectory = contextmanager.RootDirectory;
-				string path = filename + FbxFileExt;
-				string file = ConvertFbxToXnb(path);
-				path = Path.Combine(contextmanager.RootDirectory, modelname);
-				Model mmm = contextmanager.Load<Model>(modelname);
-				return mmm;
+				ConvertFbxToXnb(filename + FbxFileExt);
+				return contextmanager.Load<Model>(modelname);
 			}
 			else
 				throw new Exception("Нет объекта с именем: " + modelname + " по пути: " + filename + FbxFileExt);

@@ -11,7 +11,6 @@ namespace LaborantLib
                   TextBox TB = null;
                   Label label = null;
                   DockPanel dockpanel = null;
-                  int checkY = 0;
                   foreach(string n in names)
                   {
 
@@ -23,8 +22,6 @@ namespace LaborantLib
                         dockpanel.Children.Add(label);
                         dockpanel.Children.Add(TB);
                         stack.Children.Add(dockpanel);
-                        checkY += 50;
-
                   }
 
             }

@@ -19,7 +19,7 @@ namespace LaborantLib
 
         public static Grid CreateColTxt(Grid grid, int n, int N)
         {
-            int height = (int)((RowDefinition)grid.RowDefinitions[n]).Height.Value;
+            int height = (int)grid.RowDefinitions[n].Height.Value;
             int deh = height / N;
 
             var gridTex = new Grid();

@@ -106,9 +106,7 @@ namespace LaborantLib
                 }
 
                 Matrix worldMatrix = meshWorld * outWorld;                
-                BoundingSphere transformedMeshSpere = Geometric.TransformSphere(temp, worldMatrix);
-
-                return transformedMeshSpere;
+                return Geometric.TransformSphere(temp, worldMatrix);
             }
 
             return new BoundingSphere();

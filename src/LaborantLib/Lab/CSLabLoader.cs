@@ -51,7 +51,7 @@ namespace LaborantLib.Lab
 				createMethod = labType.GetMethod("Create");
 				StepMethod = labType.GetMethod("Step");
 				CheckMethod = labType.GetMethod("Check");
-				createMethod.Invoke(createMethod, new object[] { LabManager.on });
+				createMethod.Invoke(null, new object[] { LabManager.on });
 				m_Path = fullPath;
 			}
 			catch (Exception e)

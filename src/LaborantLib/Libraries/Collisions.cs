@@ -19,11 +19,10 @@ namespace LaborantLib
                   if (on != null)
                   {
                         interectlist.Clear();
-                        float? intersects = null ;
                         BoundingSphere Bs = on.CalcBs(Matrix.Identity);
                      
                         BoundingSphere sphereFinalBS = new BoundingSphere(Bs.Center , Bs.Radius*on.scaleSphere);                        
-                        intersects = ray.Intersects(sphereFinalBS);
+                        float? intersects = ray.Intersects(sphereFinalBS);
                         if (intersects.HasValue)
                               CheckIntersectRecurs(on, ray, Matrix.Identity);
                   }

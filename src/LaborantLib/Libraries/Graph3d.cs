@@ -254,8 +254,6 @@ namespace LaborantLib
                   }
                   dev.RenderState.AlphaBlendEnable = false;
 
-                  bool bCheck = true;
-
                   if (on.isSphere)
                         DrawSphere(on.Sphere, on.SphereColor, world);
             }
@@ -303,8 +301,8 @@ namespace LaborantLib
 
             public static Ray CreateRay(int x, int y)
             {
-                  Vector3 nearsource = new Vector3((float)x, (float)y, 0f);
-                  Vector3 farsource = new Vector3((float)x, (float)y, 1f);
+                  Vector3 nearsource = new Vector3(x, y, 0f);
+                  Vector3 farsource = new Vector3(x, y, 1f);
                   Matrix world = Matrix.Identity;
 
                   Vector3 nearPoint = graph3d.dev.Viewport.Unproject(nearsource, graph3d.proj, graph3d.view, world);
