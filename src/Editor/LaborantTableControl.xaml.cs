@@ -23,11 +23,11 @@ namespace Editor
         Border m_Border;
         MenuItem m_MainMenuItem;
 
-        MenuItem m_Item0;
-        MenuItem m_Item1;
-        MenuItem m_Item2;
-        MenuItem m_Item3;
-        MenuItem m_Item4;
+        MenuItem m_AddTableItem;
+        MenuItem m_DeleteTableItem;
+        MenuItem m_AddCellsItem;
+        MenuItem m_DeleteCellsItem;
+        MenuItem m_SetFieldNameItem;
         Image m_Image;
         
         Corner m_MenuCorner;
@@ -72,43 +72,43 @@ namespace Editor
             if (inEditor)
             {
                 
-                this.m_Item0 = (MenuItem)this.m_MainMenuItem.Items[0];
-                this.m_Item1 = (MenuItem)this.m_MainMenuItem.Items[1];
-                this.m_Item2 = (MenuItem)this.m_MainMenuItem.Items[2];
+                this.m_AddTableItem = (MenuItem)this.m_MainMenuItem.Items[0];
+                this.m_DeleteTableItem = (MenuItem)this.m_MainMenuItem.Items[1];
+                this.m_AddCellsItem = (MenuItem)this.m_MainMenuItem.Items[2];
                 if (m_MainMenuItem.Items.Count == 3)
                 {
                     m_MainMenuItem.Items.Add(new MenuItem());
                     m_MainMenuItem.Items.Add(new MenuItem()); 
                 }
 
-                this.m_Item3 = (MenuItem)this.m_MainMenuItem.Items[3];
-                this.m_Item4 = (MenuItem)this.m_MainMenuItem.Items[4];
+                this.m_DeleteCellsItem = (MenuItem)this.m_MainMenuItem.Items[3];
+                this.m_SetFieldNameItem = (MenuItem)this.m_MainMenuItem.Items[4];
 
                 //Подписываем обработчики событий
-                this.m_Menu.MouseEnter -= menu1_MouseEnter;
-                this.m_Menu.MouseLeave -= menu1_MouseLeave;
+                this.m_Menu.MouseEnter -= Menu_MouseEnter;
+                this.m_Menu.MouseLeave -= Menu_MouseLeave;
                 this.m_Image.MouseDown -= Image_MouseDown;
-                this.m_Menu.MouseEnter += new MouseEventHandler(menu1_MouseEnter);
-                this.m_Menu.MouseLeave += new MouseEventHandler(menu1_MouseLeave);
+                this.m_Menu.MouseEnter += new MouseEventHandler(Menu_MouseEnter);
+                this.m_Menu.MouseLeave += new MouseEventHandler(Menu_MouseLeave);
                 this.m_Image.MouseDown +=new MouseButtonEventHandler(Image_MouseDown);
 
                 //это только для регионов!
-                this.m_Item0.Header = "Создать таблицу";
-                this.m_Item1.Header = "Удалить таблицу";
-                this.m_Item2.Header = "Добавить строки или столбцы в таблицу";
-                this.m_Item3.Header = "Удалить строки или столбцы из таблицы";
-                this.m_Item4.Header = "Сделать поле доступным для проверки";
+                this.m_AddTableItem.Header = "Создать таблицу";
+                this.m_DeleteTableItem.Header = "Удалить таблицу";
+                this.m_AddCellsItem.Header = "Добавить строки или столбцы в таблицу";
+                this.m_DeleteCellsItem.Header = "Удалить строки или столбцы из таблицы";
+                this.m_SetFieldNameItem.Header = "Сделать поле доступным для проверки";
 
-                this.m_Item0.Click -= MenuItem_Click_AddTable;
-                this.m_Item1.Click -= MenuItem_Click_DeleteTable;
-                this.m_Item2.Click -= MenuItem_Click_AddCells;
-                this.m_Item3.Click -= MenuItem_Click_DelCells;
-                this.m_Item4.Click -= MenuItem_Click_SetFieldName;
-                this.m_Item0.Click += new RoutedEventHandler(MenuItem_Click_AddTable);
-                this.m_Item1.Click += new RoutedEventHandler(MenuItem_Click_DeleteTable);
-                this.m_Item2.Click += new RoutedEventHandler(MenuItem_Click_AddCells);
-                this.m_Item3.Click += new RoutedEventHandler(MenuItem_Click_DelCells);
-                this.m_Item4.Click += new RoutedEventHandler(MenuItem_Click_SetFieldName);
+                this.m_AddTableItem.Click -= MenuItem_Click_AddTable;
+                this.m_DeleteTableItem.Click -= MenuItem_Click_DeleteTable;
+                this.m_AddCellsItem.Click -= MenuItem_Click_AddCells;
+                this.m_DeleteCellsItem.Click -= MenuItem_Click_DelCells;
+                this.m_SetFieldNameItem.Click -= MenuItem_Click_SetFieldName;
+                this.m_AddTableItem.Click += new RoutedEventHandler(MenuItem_Click_AddTable);
+                this.m_DeleteTableItem.Click += new RoutedEventHandler(MenuItem_Click_DeleteTable);
+                this.m_AddCellsItem.Click += new RoutedEventHandler(MenuItem_Click_AddCells);
+                this.m_DeleteCellsItem.Click += new RoutedEventHandler(MenuItem_Click_DelCells);
+                this.m_SetFieldNameItem.Click += new RoutedEventHandler(MenuItem_Click_SetFieldName);
             }
         }
 
@@ -257,14 +257,14 @@ namespace Editor
         }
 
 
-        private void menu1_MouseLeave(object sender, MouseEventArgs e)
+        private void Menu_MouseLeave(object sender, MouseEventArgs e)
         {
             
             SetBackgroundRecurs(new SolidColorBrush(Colors.White));
             m_Menu.Opacity = 0.3;
         }
         
-        private void menu1_MouseEnter(object sender, MouseEventArgs e)
+        private void Menu_MouseEnter(object sender, MouseEventArgs e)
         {
             SetBackgroundRecurs(new SolidColorBrush(Colors.LightSkyBlue));
             m_Menu.Opacity = 1;

@@ -45,9 +45,9 @@ namespace LaborantLib
 
         public void ShowErrorWindow()
         {
-            ErrorForm erorForm = new ErrorForm();
-            erorForm.richTextBox1.Text = s_ErrorText;
-            erorForm.ShowDialog();
+            ErrorForm errorForm = new ErrorForm();
+            errorForm.richTextBox1.Text = s_ErrorText;
+            errorForm.ShowDialog();
         }
 
         public void SetOut(object grid)

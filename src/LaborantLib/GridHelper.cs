@@ -20,7 +20,7 @@ namespace LaborantLib
         public static Grid CreateColTxt(Grid grid, int n, int N)
         {
             int height = (int)grid.RowDefinitions[n].Height.Value;
-            int deh = height / N;
+            int rowHeight = height / N;
 
             var gridTex = new Grid();
             gridTex.ShowGridLines = true;
@@ -33,7 +33,7 @@ namespace LaborantLib
             for (int i = 0; i < N; ++i)
             {
                 var rowDef = new RowDefinition();
-                rowDef.Height = new GridLength(deh);
+                rowDef.Height = new GridLength(rowHeight);
                 gridTex.RowDefinitions.Add(rowDef);
                 AddTB(gridTex, i, 0);
             }
@@ -92,12 +92,12 @@ namespace LaborantLib
                 rowDef.Height = new GridLength(20);
                 gridTex.RowDefinitions.Add(rowDef);
 
-                var tb = new Image();
-                tb.Source = new BitmapImage(new Uri(filename));
+                var image = new Image();
+                image.Source = new BitmapImage(new Uri(filename));
 
-                Grid.SetColumn(tb, 0);
-                Grid.SetRow(tb, i++);
-                gridTex.Children.Add(tb);
+                Grid.SetColumn(image, 0);
+                Grid.SetRow(image, i++);
+                gridTex.Children.Add(image);
             }
 
             return gridTex;

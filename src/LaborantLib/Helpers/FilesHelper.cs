@@ -7,8 +7,8 @@ namespace LaborantLib.Helpers
     {
         public static void SetCurDirToAppFold()
         {
-            string Path = Assembly.GetExecutingAssembly().Location;
-            FileInfo fiApp = new FileInfo(Path);
+            string appPath = Assembly.GetExecutingAssembly().Location;
+            FileInfo fiApp = new FileInfo(appPath);
             Directory.SetCurrentDirectory(fiApp.Directory.FullName);
         }
     }

@@ -54,8 +54,8 @@ namespace LaborantLib
             {
                   if (text.Length > Len)
                         text = text.Substring(0, Len);
-                  byte[] sourse = System.Text.Encoding.Unicode.GetBytes(text);
-                  byte[] transformed = System.Text.Encoding.Convert(System.Text.Encoding.Unicode, System.Text.Encoding.ASCII, sourse);
+                  byte[] source = System.Text.Encoding.Unicode.GetBytes(text);
+                  byte[] transformed = System.Text.Encoding.Convert(System.Text.Encoding.Unicode, System.Text.Encoding.ASCII, source);
                   int i = 0;
 
 

@@ -31,14 +31,14 @@ namespace LaborantLib
             public void SetChar(int ichar)
             {
                   Rectangle r = GetRect(ichar);
-                  float ConstReduse =  1f/512;
+                  float texelSize =  1f/512;
 
-                  vertices[0].TextureCoordinate = new Vector2(r.X              , r.Y                ) * ConstReduse;
-                  vertices[1].TextureCoordinate = new Vector2(r.X + r.Height, r.Y                   ) * ConstReduse;
-                  vertices[2].TextureCoordinate = new Vector2(r.X + r.Width   , r.Y + r.Height ) * ConstReduse;
-                  vertices[3].TextureCoordinate = new Vector2(r.X + r.Width   , r.Y + r.Height ) * ConstReduse;
-                  vertices[4].TextureCoordinate = new Vector2(r.X              , r.Y + r.Height   ) * ConstReduse;
-                  vertices[5].TextureCoordinate = new Vector2(r.X              , r.Y                ) * ConstReduse; 
+                  vertices[0].TextureCoordinate = new Vector2(r.X              , r.Y                ) * texelSize;
+                  vertices[1].TextureCoordinate = new Vector2(r.X + r.Height, r.Y                   ) * texelSize;
+                  vertices[2].TextureCoordinate = new Vector2(r.X + r.Width   , r.Y + r.Height ) * texelSize;
+                  vertices[3].TextureCoordinate = new Vector2(r.X + r.Width   , r.Y + r.Height ) * texelSize;
+                  vertices[4].TextureCoordinate = new Vector2(r.X              , r.Y + r.Height   ) * texelSize;
+                  vertices[5].TextureCoordinate = new Vector2(r.X              , r.Y                ) * texelSize; 
                   
             }
 
