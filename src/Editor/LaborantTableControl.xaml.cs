@@ -581,7 +581,6 @@ namespace Editor
                 }
             }
 
-            //Вызов ResetSplitters и перемещение меню в угол - это не stub.
             ResetSplitters();
             
             //Выставить корректно меню
@@ -647,7 +646,6 @@ namespace Editor
                 }
             }
 
-            //Вызов ResetSplitters и перемещение меню в угол - это не stub.
             ResetSplitters();
 
             //Выставить корректно меню
